@@ -42,7 +42,7 @@ namespace RemoveRunestones
 
         private void OnDestroy()
         {
-            _harmony?.UnpatchSelf();
+            _harmony?.UnpatchAll(_harmony.Id);
         }
 
         internal static bool IsAllowed()
